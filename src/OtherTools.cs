@@ -27,6 +27,10 @@ namespace GarneFen {
         public int pts, len;
         public int[] with;
         
+        public PlayPorksType(PorksType type) {
+            this.type = type;
+        }
+
         public PlayPorksType(PorksType type, int pts, int len) {
             this.type = type;
             this.pts = pts;
