@@ -171,14 +171,13 @@ namespace GarneFen
             waitThread.Start();
         }
         /// <summary>
-        /// Runs on its own thread until both tables have signalled. It then closes every client and
-        /// the listener and returns the UI to the pending state.
+        /// Runs on its own thread until both tables have signalled. It then stops the listener, so
+        /// that no player logs in again, closes every client and returns the UI to the pending state.
         /// </summary>
         void waitFinishGame()
         {
             WaitHandle[] wh = autoEvents;
             WaitHandle.WaitAll(wh);
-            CloseAllClientConnection();
             if (thread != null)
             {
                 if (listener != null)
@@ -189,6 +188,7 @@ namespace GarneFen
                 thread.Abort();
                 thread = null;
             }
+            CloseAllClientConnection();
             textBox_p1un.Enabled = true;
             textBox_p1pwd.Enabled = true;
             textBox_p2un.Enabled = true;
@@ -458,9 +458,10 @@ namespace GarneFen
                         cposs[posmap[i, q]] = (char)('A' + k);
                         if (ReadReply(posmap[i, q], "OK DEAL").Equals(""))
                         {
-                            // A missing "OK DEAL" ends the round by forfeit. The bidding below
-                            // still runs, because only the inner loop is left.
+                            // A missing "OK DEAL" ends the round by forfeit, so the bidding is
+                            // skipped.
                             ErrorGameOver(i, j, k, posmap[i, q], factor, false, pksCounts);
+                            boverflag = true;
                             break;
                         }
                     }
@@ -468,8 +469,7 @@ namespace GarneFen
                     bidfirst = 0;
                     firstplayer = 0;
                     firstbidplayer = 0;
-                    boverflag = false;
-                    for (int k = 0; k < 3; k++)
+                    for (int k = 0; k < 3 && !boverflag; k++)
                     {
                         int q = (j + k) % 4;//从第q个人开始叫地主标志着底牌是哪两张牌
                         sws[posmap[i, q]].WriteLine("BID WHAT");
@@ -570,6 +570,7 @@ namespace GarneFen
                             if (ReadReply(posactive[i, k], "OK LEFTOVER").Equals(""))
                             {
                                 ErrorGameOver(i, j, k, posactive[i, k], factor, false, pksCounts);
+                                boverflag = true;
                                 break;
                             }
                         }
@@ -612,8 +613,8 @@ namespace GarneFen
                         {
                             // One pass of this loop is one cycle of landlord, farmer and farmer.
                             // The do-while repeats only when all three acted without an error or a
-                            // game over, which leaves k at 3.
-                            for (k = 0, l = 0; k < 3; k++)
+                            // game over, which leaves k at 3. A forfeit at the bottom cards skips it.
+                            for (k = 0, l = 0; k < 3 && !boverflag; k++)
                             {
                                 sws[posactive[i, k]].WriteLine("PLAY WHAT");
                                 String reply = ReadReply(posactive[i, k], "PLAY ");
@@ -707,9 +708,7 @@ namespace GarneFen
                                                         {
                                                             factor++;
                                                         }
-                                                        // psi.Length counts every comma-separated entry, the
-                                                        // ignored negative ids included.
-                                                        pksCounts[posactive[i, k]] -= psi.Length;
+                                                        pksCounts[posactive[i, k]] -= alplays.Count;
                                                     }
                                                 }
                                                 else
@@ -842,12 +841,12 @@ namespace GarneFen
         /// <summary>
         /// Classifies a set of card ids by rank counts. It returns UNKNOWN for an empty set (a
         /// pass), ERROR for an invalid id, more than four of a rank, or no matching pattern, and
-        /// otherwise the type, its start rank, its length and any kickers. start is the first rank
-        /// reaching the highest count, so it is the lowest such rank only when cards arrive in
-        /// ascending rank order.
+        /// otherwise the type, its start rank, its length and any kickers. The ids are sorted
+        /// first, so start is the lowest rank reaching the highest count.
         /// </summary>
         PlayPorksType PlayTypeOfPks(ArrayList alPks)
         {
+            alPks.Sort();
             int tc = alPks.Count;
             if (tc == 0)
             {
@@ -1478,15 +1477,11 @@ namespace GarneFen
         }
 
         /// <summary>
-        /// Closes every client, stops the listener and aborts all worker threads. Errors from
+        /// Stops the listener, closes every client and aborts all worker threads. Errors from
         /// stopping are ignored, so the form always closes.
         /// </summary>
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            for (int j = 0; j < 8; j++)
-            {
-                CloseConnect(j);
-            }
             if (listener != null)
             {
                 try
@@ -1503,6 +1498,10 @@ namespace GarneFen
                 }
                 catch { }
                 thread = null;
+            }
+            for (int j = 0; j < 8; j++)
+            {
+                CloseConnect(j);
             }
             if (waitThread != null)
             {
