@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// Port 9527 is fixed, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GarneFen.Tests {
+    // GarneFen's window, made and shown as Program does, driven through its own controls and fields.
+    class Server : IDisposable {
+        public static readonly string Logs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
+        public readonly FormMain Form = new FormMain();
+        public readonly List<Thread> Players = new List<Thread>();
+
+        public Server() {
+            Form.Show();
+        }
+
+        public T Get<T>(string name) {
+            return (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
+        }
+
+        public void Click(string button) {
+            Get<Button>(button).PerformClick();
+        }
+
+        public string[] Scores(string table) {
+            return Get<ListBox>("listBox_Table" + table + "Score").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        // Sets the counts, presses Pending and waits until port 9527 answers.
+        public void Pending(int rounds, int turns) {
+            Get<ComboBox>("comboBox_roundcount").SelectedItem = rounds;
+            Get<ComboBox>("comboBox_turncount").SelectedItem = turns;
+            // A non-empty log folder is archived under the current second's name.
+            Until(() => !Directory.Exists(Logs + DateTime.Now.ToString("yyyyMMddHHmmss")));
+            Click("button_Pending");
+            Until(() => Answers());
+        }
+
+        // Seats the players in the order given, so the first of a team takes its first slot.
+        public void Seat(params Player.Player[] players) {
+            foreach (var player in players) {
+                int seated = Seated();
+                var thread = new Thread(player.Run) { IsBackground = true };
+                thread.Start();
+                Players.Add(thread);
+                Until(() => Seated() > seated);
+            }
+        }
+
+        // Eight plain stand-in players, team 1 first.
+        public void SeatAll() {
+            Seat(Enumerable.Range(0, 8).Select(i => new Player.Player("127.0.0.1", i < 4 ? "team1" : "team2", "123")).ToArray());
+        }
+
+        int Seated() {
+            return Get<Array>("sws").Cast<object>().Count(w => w != null);
+        }
+
+        public static bool Answers() {
+            try {
+                new TcpClient("127.0.0.1", 9527).Close();
+                return true;
+            } catch (SocketException) {
+                return false;
+            }
+        }
+
+        public static void Until(Func<bool> done, int seconds = 90) {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done()) {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        public static string[] Log(string path) {
+            return File.ReadAllLines(Path.Combine(Logs, path));
+        }
+
+        public void Dispose() {
+            Form.Close();
+            Form.Dispose();
+            // The window's fonts and icon are freed here rather than beside the next test's GDI+ work.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+    }
+
+    // A login that says nothing after it: it never answers PING.
+    class Raw : IDisposable {
+        public readonly TcpClient Client = new TcpClient("127.0.0.1", 9527);
+        public readonly StreamReader Reader;
+        public readonly string Reply;
+
+        public Raw(string name, string password) {
+            Client.ReceiveTimeout = 10000;
+            Reader = new StreamReader(Client.GetStream());
+            new StreamWriter(Client.GetStream()) { AutoFlush = true }.WriteLine("USERNAMEANDPASSWORD " + name + "," + password);
+            Reply = Reader.ReadLine();
+        }
+
+        public void Dispose() {
+            Client.Close();
+        }
+    }
+
+    // A stand-in player whose Script may answer a line in its place (null: the stand-in answers).
+    class Seat : Player.Player {
+        public readonly string Team;
+        public readonly List<string> Heard = new List<string>();
+        public Func<string, string> Script = line => null;
+
+        public Seat(string team) : base("127.0.0.1", team, "123") {
+            Team = team;
+        }
+
+        public char Letter { get { return letter; } }
+        public List<int> Hand { get { return hand; } }
+
+        public override string Answer(string line) {
+            lock (Heard) {
+                Heard.Add(line);
+            }
+            return Script(line) ?? base.Answer(line);
+        }
+
+        // The stand-in's own answer.
+        public string Stub(string line) {
+            return base.Answer(line);
+        }
+
+        public static Seat[] Eight() {
+            return Enumerable.Range(0, 8).Select(i => new Seat(i < 4 ? "team1" : "team2")).ToArray();
+        }
+    }
+}
