@@ -1477,15 +1477,11 @@ namespace GarneFen
         }
 
         /// <summary>
-        /// Closes every client, stops the listener and aborts all worker threads. Errors from
-        /// stopping are ignored, so the form always closes.
+        /// Stops the listener, so that no player logs in again, closes every client and aborts all
+        /// worker threads. Errors from stopping are ignored, so the form always closes.
         /// </summary>
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            for (int j = 0; j < 8; j++)
-            {
-                CloseConnect(j);
-            }
             if (listener != null)
             {
                 try
@@ -1502,6 +1498,10 @@ namespace GarneFen
                 }
                 catch { }
                 thread = null;
+            }
+            for (int j = 0; j < 8; j++)
+            {
+                CloseConnect(j);
             }
             if (waitThread != null)
             {

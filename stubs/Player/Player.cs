@@ -47,7 +47,6 @@ namespace Player {
                     return;
                 }
                 using (client) {
-                    client.NoDelay = true;
                     var reader = new StreamReader(client.GetStream());
                     var writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
                     try {

@@ -20,14 +20,19 @@ namespace GarneFen.Tests {
 
         public Server() {
             Form.Show();
+            // Hidden once loaded: the table threads write to the controls, and Mono's painting of a
+            // control from two threads at once frees its buffers twice.
+            Form.Hide();
         }
 
         public T Get<T>(string name) {
             return (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
         }
 
+        // The button's own handler: a hidden window's buttons take no PerformClick.
         public void Click(string button) {
-            Get<Button>(button).PerformClick();
+            Assert.True(Get<Button>(button).Enabled, button);
+            typeof(FormMain).GetMethod(button + "_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { Form, EventArgs.Empty });
         }
 
         public string[] Scores(string table) {
@@ -77,7 +82,6 @@ namespace GarneFen.Tests {
             var end = DateTime.Now.AddSeconds(seconds);
             while (!done()) {
                 Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
                 Thread.Sleep(50);
             }
         }
@@ -87,6 +91,9 @@ namespace GarneFen.Tests {
         }
 
         public void Dispose() {
+            // Close disposes the controls at once: first let the threads that FormClosing aborts end.
+            var workers = Get<Thread[]>("threads").Concat(new[] { Get<Thread>("thread"), Get<Thread>("waitThread") }).Where(t => t != null).ToArray();
+            Form.FormClosing += (o, e) => Array.ForEach(workers, t => t.Join(5000));
             Form.Close();
             Form.Dispose();
             // The window's fonts and icon are freed here rather than beside the next test's GDI+ work.
