@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace GarneFen.Tests {
@@ -135,12 +136,12 @@ namespace GarneFen.Tests {
                 var deal = s.Get<Array>("rmps").GetValue(0);
                 deal.GetType().GetProperty("Item").SetValue(deal, "0,1,2,3,52,53,4,8,12,16,20,24,28,32,36,40,44", new object[] { 2 });
                 gate.Set();
-                Server.Until(() => s.Get<System.Windows.Forms.Button>("button_Pending").Enabled);
+                Server.Until(() => s.Get<Button>("button_Pending").Enabled);
                 Assert.Equal(new[] { "01_01\t8:0" }, s.Scores("A"));
                 Assert.Equal(new[] { "01_01\t9:0" }, s.Scores("B"));
                 Assert.Equal("round01\t17:0", Server.Log("Turn01/score.txt")[0]);
-                Assert.Equal("Turn1 Score 12:0", s.Get<System.Windows.Forms.Label>("label_turnscore").Text);
-                Assert.Equal("Final Score 1:0", s.Get<System.Windows.Forms.Label>("label_finalscore").Text);
+                Assert.Equal("Turn1 Score 12:0", s.Get<Label>("label_turnscore").Text);
+                Assert.Equal("Final Score 1:0", s.Get<Label>("label_finalscore").Text);
             }
         }
 
