@@ -223,8 +223,8 @@ namespace GarneFen
                         string[] unp = info.Substring(20).Split(',');
                         bool isr = false;
                         // The user name is compared trimmed, but the password is compared exactly
-                        // as typed.
-                        if (unp[0].Equals(textBox_p1un.Text.Trim()) && unp[1].Equals(textBox_p1pwd.Text))
+                        // as typed. A line with no comma matches no team.
+                        if (unp.Length > 1 && unp[0].Equals(textBox_p1un.Text.Trim()) && unp[1].Equals(textBox_p1pwd.Text))
                         {
                             // Team 1 fills slots 0-3, in the panel order A1, A3, B2, B4.
                             for (int i = 0; i < 4; i++)
@@ -256,7 +256,7 @@ namespace GarneFen
                                 }
                             }
                         }
-                        else if (unp[0].Equals(textBox_p2un.Text.Trim()) && unp[1].Equals(textBox_p2pwd.Text))
+                        else if (unp.Length > 1 && unp[0].Equals(textBox_p2un.Text.Trim()) && unp[1].Equals(textBox_p2pwd.Text))
                         {
                             // Team 2 fills slots 4-7, in the panel order A2, A4, B1, B3.
                             for (int i = 4; i < 8; i++)
@@ -291,9 +291,11 @@ namespace GarneFen
                         if(!isr)
                         {
                             new StreamWriter(stream) { AutoFlush = true }.WriteLine("CLOSE");
+                            client.Close();
                         }
-                        // Start is enabled only once all eight slots hold a writer.
-                        if (IsAllReady())
+                        // Start is enabled only once a login fills the last of the eight slots, so
+                        // a login refused during a turn leaves it off.
+                        if (isr && IsAllReady())
                         {
                             button_Start.Enabled = true;
                         }
@@ -900,8 +902,8 @@ namespace GarneFen
                 else
                 {
                     int cs = 0;
-                    // Straights run only through ranks below 12, so ranks 12, 13 and 14 cannot be
-                    // part of one.
+                    // A straight has at least five cards and runs only through ranks below 12, so
+                    // ranks 12, 13 and 14 cannot be part of one.
                     for (int i = start; i < start + tc && i < 12; i++)
                     {
                         if (cc[i] != 1)
@@ -910,7 +912,7 @@ namespace GarneFen
                         }
                         cs++;
                     }
-                    if (cs == tc)
+                    if (cs == tc && tc >= 5)
                     {
                         return new PlayPorksType(PorksType.SEQUENCE, start, tc);
                     }
@@ -923,7 +925,7 @@ namespace GarneFen
                 {
                     int cs = 0;
                     // A pair run needs at least three pairs (tc >= 6) on consecutive ranks below
-                    // 12.
+                    // 12, and no other card.
                     for (int i = start; i < start + tc / 2 && i < 12; i++)
                     {
                         if (cc[i] != 2)
@@ -932,7 +934,7 @@ namespace GarneFen
                         }
                         cs++;
                     }
-                    if (cs == tc / 2)
+                    if (cs * 2 == tc)
                     {
                         return new PlayPorksType(PorksType.SEQUENCETWO, start, tc / 2);
                     }
@@ -985,7 +987,7 @@ namespace GarneFen
                 {
                     int co = 0;
                     // A triple run needs at least two consecutive triples, starting below 11 and
-                    // staying below 12. co is the run length that is found.
+                    // staying below 12. start and co are the first rank and length of the run.
                     for (int i = 0; i < 11; i++)
                     {
                         if (cc[i] == ml)
@@ -1001,6 +1003,7 @@ namespace GarneFen
                             }
                             if (co > 1)
                             {
+                                start = i;
                                 break;
                             }
                         }
@@ -1138,7 +1141,8 @@ namespace GarneFen
                 {
                     int c = 0;
                     bool isfind = false;
-                    int[] kicker = new int[2];
+                    // Room for every four's kickers: more fours than this form takes give no match here.
+                    int[] kicker = new int[2 * cl[4]];
                     for (int i = 0; i < 15; i++)
                     {
                         if (cc[i] == 4)
@@ -1166,7 +1170,7 @@ namespace GarneFen
                 {
                     int c = 0;
                     bool isfind = false;
-                    int[] kicker = new int[4];
+                    int[] kicker = new int[4 * cl[4]];
                     for (int i = 0; i < 15; i++)
                     {
                         if (cc[i] == 4)
@@ -1206,7 +1210,7 @@ namespace GarneFen
                     {
                         int c = 0;
                         bool isfind = false;
-                        int[] kicker = new int[5];
+                        int[] kicker = new int[4 * cl[4] + cl[1]];
                         for (int i = 0; i < 15; i++)
                         {
                             if (cc[i] == 1)
@@ -1238,7 +1242,7 @@ namespace GarneFen
                     {
                         int c = 0;
                         bool isfind = false;
-                        int[] kicker = new int[4];
+                        int[] kicker = new int[2 * cl[4]];
                         for (int i = 0; i < 15; i++)
                         {
                             if (cc[i] == 4)
@@ -1430,9 +1434,10 @@ namespace GarneFen
                 }
             }
             scores[i, posactive[i, y] / 4, k] = 3 * factor > 12 ? 12 : 3 * factor;
+            // Index 0's letter undoes the rotation done after bidding, as in GameOver.
             for (int m = 0; m < 3; m++)
             {
-                sws[posactive[i, m]].WriteLine("GAMEOVER " + (char)('A' + y));
+                sws[posactive[i, m]].WriteLine("GAMEOVER " + (char)('A' + (y + cposs[posactive[i, 0]] - 'A') % 3));
                 ReadReply(posactive[i, m], "OK GAMEOVER");
             }
         }
@@ -1477,8 +1482,9 @@ namespace GarneFen
         }
 
         /// <summary>
-        /// Stops the listener, so that no player logs in again, closes every client and aborts all
-        /// worker threads. Errors from stopping are ignored, so the form always closes.
+        /// Stops the listener, so that no player logs in again, aborts all worker threads, so that no
+        /// table meets a closed seat, and closes every client. Errors from stopping are ignored, so
+        /// the form always closes.
         /// </summary>
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -1498,10 +1504,6 @@ namespace GarneFen
                 }
                 catch { }
                 thread = null;
-            }
-            for (int j = 0; j < 8; j++)
-            {
-                CloseConnect(j);
             }
             if (waitThread != null)
             {
@@ -1523,6 +1525,10 @@ namespace GarneFen
                     catch { }
                     threads[j] = null;
                 }
+            }
+            for (int j = 0; j < 8; j++)
+            {
+                CloseConnect(j);
             }
         }
 

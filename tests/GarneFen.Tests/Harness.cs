@@ -108,10 +108,13 @@ namespace GarneFen.Tests {
         public readonly StreamReader Reader;
         public readonly string Reply;
 
-        public Raw(string name, string password) {
+        public Raw(string name, string password) : this("USERNAMEANDPASSWORD " + name + "," + password) {
+        }
+
+        public Raw(string login) {
             Client.ReceiveTimeout = 10000;
             Reader = new StreamReader(Client.GetStream());
-            new StreamWriter(Client.GetStream()) { AutoFlush = true }.WriteLine("USERNAMEANDPASSWORD " + name + "," + password);
+            new StreamWriter(Client.GetStream()) { AutoFlush = true }.WriteLine(login);
             Reply = Reader.ReadLine();
         }
 

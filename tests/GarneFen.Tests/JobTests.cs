@@ -50,13 +50,21 @@ namespace GarneFen.Tests {
                 Assert.Equal("ACCEPT", second.Reply);
                 Assert.Equal(Color.DarkRed, s.Get<Panel>("panel_A2").BackColor);
                 Assert.Equal("CLOSE", new Raw("team1", "1234").Reply);
+                // A login with no comma is no match, and Pending stays off.
+                Assert.Equal("CLOSE", new Raw("USERNAMEANDPASSWORD team1").Reply);
+                Assert.False(s.Get<Button>("button_Pending").Enabled);
                 for (int i = 0; i < 5; i++) {
                     Assert.Equal("ACCEPT", new Raw(i < 3 ? "team1" : "team2", "123").Reply);
                 }
                 Assert.False(s.Get<Button>("button_Start").Enabled);
                 Assert.Equal("ACCEPT", new Raw("team2", "123").Reply);
                 Server.Until(() => s.Get<Button>("button_Start").Enabled, 5);
+                s.Click("button_Start");
+                // Logins refused during the turn leave Start off; the second is answered once the
+                // first is done.
                 Assert.Equal("CLOSE", new Raw("team1", "123").Reply);
+                Assert.Equal("CLOSE", new Raw("team2", "123").Reply);
+                Assert.False(s.Get<Button>("button_Start").Enabled);
             }
         }
 
@@ -65,9 +73,12 @@ namespace GarneFen.Tests {
             using (var s = new Server()) {
                 s.Pending(24, 7);
                 s.Seat(new Player.Player("127.0.0.1", "team1", "123"));
-                using (new Raw("team2", "123")) {
+                using (var seat = new Raw("team2", "123")) {
                     Server.Until(() => s.Get<Panel>("panel_A2").BackColor == Color.Yellow, 10);
                     Assert.Equal(Color.DarkBlue, s.Get<Panel>("panel_A1").BackColor);
+                    // A late answer is read, not lost.
+                    new StreamWriter(seat.Client.GetStream()) { AutoFlush = true }.WriteLine("PING");
+                    Server.Until(() => s.Get<Panel>("panel_A2").BackColor == Color.DarkRed, 5);
                 }
             }
         }

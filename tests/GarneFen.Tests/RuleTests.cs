@@ -34,6 +34,12 @@ namespace GarneFen.Tests {
         [InlineData(PorksType.SEQUENCETHREEWITHONE, 0, 2, new[] { 0, 1, 2, 4, 5, 6, 20, 24 })]
         [InlineData(PorksType.SEQUENCETHREEWITHTWO, 0, 2, new[] { 0, 1, 2, 4, 5, 6, 20, 21, 24, 25 })]
         [InlineData(PorksType.ROCKET, 13, 1, new[] { 53, 52 })]
+        // Triple runs of 16 and 20 cards with more than one four, and one whose kickers are a
+        // lower triple apart from it.
+        [InlineData(PorksType.SEQUENCETHREEWITHONE, 0, 4, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15 })]
+        [InlineData(PorksType.SEQUENCETHREEWITHONE, 0, 5, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 13, 14, 16, 17, 18, 24, 28, 32 })]
+        [InlineData(PorksType.SEQUENCETHREEWITHONE, 0, 5, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 16, 17, 18, 24, 25 })]
+        [InlineData(PorksType.SEQUENCETHREEWITHONE, 2, 3, new[] { 0, 1, 2, 8, 9, 10, 12, 13, 14, 16, 17, 18 })]
         public void PlayTypes(PorksType type, int pts, int len, int[] ids) {
             var play = Classify(ids);
             Assert.Equal(type, play.type);
@@ -45,6 +51,10 @@ namespace GarneFen.Tests {
         [InlineData(new[] { 54 })]
         [InlineData(new[] { 32, 36, 40, 44, 48 })]
         [InlineData(new[] { 0, 1, 4 })]
+        // Four singles in a row, three pairs in a row and a single, two fours and a pair.
+        [InlineData(new[] { 0, 4, 8, 12 })]
+        [InlineData(new[] { 0, 1, 4, 5, 8, 9, 12 })]
+        [InlineData(new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 })]
         public void PlaysOutsideTheRulesAreErrors(int[] ids) {
             Assert.Equal(PorksType.ERROR, Classify(ids).type);
         }
