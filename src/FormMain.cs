@@ -221,7 +221,7 @@ namespace GarneFen
                     if ((info != null && info.Length > 22 ? info.Substring(0, 19) : "").Equals("USERNAMEANDPASSWORD"))
                     {
                         string[] unp = info.Substring(20).Split(',');
-                        bool isr = false;
+                        bool accepted = false;
                         // The user name is compared trimmed, but the password is compared exactly
                         // as typed. A line with no comma matches no team.
                         if (unp.Length > 1 && unp[0].Equals(textBox_p1un.Text.Trim()) && unp[1].Equals(textBox_p1pwd.Text))
@@ -251,7 +251,7 @@ namespace GarneFen
                                         this.panel_B4.BackColor = Color.DarkBlue;
                                     }
                                     sws[i].WriteLine("ACCEPT");
-                                    isr = true;
+                                    accepted = true;
                                     break;
                                 }
                             }
@@ -283,19 +283,19 @@ namespace GarneFen
                                         this.panel_B3.BackColor = Color.DarkRed;
                                     }
                                     sws[i].WriteLine("ACCEPT");
-                                    isr = true;
+                                    accepted = true;
                                     break;
                                 }
                             }
                         }
-                        if(!isr)
+                        if(!accepted)
                         {
                             new StreamWriter(stream) { AutoFlush = true }.WriteLine("CLOSE");
                             client.Close();
                         }
                         // Start is enabled only once a login fills the last of the eight slots, so
                         // a login refused during a turn leaves it off.
-                        if (isr && IsAllReady())
+                        if (accepted && IsAllReady())
                         {
                             button_Start.Enabled = true;
                         }
@@ -607,7 +607,7 @@ namespace GarneFen
                         // removes the bonus for the farmers never getting a card down.
                         bool isFirst = true;//地主的第一手牌
                         bool bantispring = true;//农民封杀春天
-                        PlayPorksType restarullt = new PlayPorksType(PorksType.UNKNOWN);
+                        PlayPorksType lastplay = new PlayPorksType(PorksType.UNKNOWN);
                         // Consecutive passes since the last real play. Two passes clear the trick.
                         // A third pass in a row is rejected.
                         int repeatcounter = 0;
@@ -645,24 +645,24 @@ namespace GarneFen
 
                                             for (l = 0; l < psi.Length; l++)
                                             {
-                                                int tipintps;
-                                                if (int.TryParse(psi[l], out tipintps) == false)
+                                                int card;
+                                                if (int.TryParse(psi[l], out card) == false)
                                                 {
                                                     throw new PlayException();
                                                 }
-                                                if (tipintps > -1)
+                                                if (card > -1)
                                                 {
                                                     // A card must still be in the hand. It is removed at
                                                     // once, so the same id twice in one play fails on
                                                     // the second copy.
-                                                    if (alspks[k].Contains(tipintps) == false)
+                                                    if (alspks[k].Contains(card) == false)
                                                     {
                                                         throw new PlayException();
                                                     }
                                                     else
                                                     {
-                                                        alspks[k].Remove(tipintps);
-                                                        alplays.Add(tipintps);
+                                                        alspks[k].Remove(card);
+                                                        alplays.Add(card);
                                                     }
                                                 }
                                             }
@@ -675,10 +675,10 @@ namespace GarneFen
                                                 // points; it is a pass while a trick is open; or it
                                                 // is a bomb over anything but a rocket or bomb.
                                                 if (thisplay.type == PorksType.ROCKET ||
-                                                    (restarullt.type == PorksType.UNKNOWN && thisplay.type != PorksType.UNKNOWN) ||
-                                                    (restarullt.type != PorksType.UNKNOWN && restarullt.type == thisplay.type && restarullt.pts < thisplay.pts && restarullt.len == thisplay.len) ||
-                                                    (restarullt.type != PorksType.UNKNOWN && thisplay.type == PorksType.UNKNOWN) ||
-                                                   (restarullt.type != PorksType.ROCKET && restarullt.type != PorksType.FOUR && thisplay.type == PorksType.FOUR))
+                                                    (lastplay.type == PorksType.UNKNOWN && thisplay.type != PorksType.UNKNOWN) ||
+                                                    (lastplay.type != PorksType.UNKNOWN && lastplay.type == thisplay.type && lastplay.pts < thisplay.pts && lastplay.len == thisplay.len) ||
+                                                    (lastplay.type != PorksType.UNKNOWN && thisplay.type == PorksType.UNKNOWN) ||
+                                                   (lastplay.type != PorksType.ROCKET && lastplay.type != PorksType.FOUR && thisplay.type == PorksType.FOUR))
                                                 {
                                                     //只有两个过形成一墩，合法
                                                     if (thisplay.type == PorksType.UNKNOWN)
@@ -688,7 +688,7 @@ namespace GarneFen
                                                         // the player whose play was passed leads any type.
                                                         if (repeatcounter == 2)
                                                         {
-                                                            restarullt.type = PorksType.UNKNOWN;
+                                                            lastplay.type = PorksType.UNKNOWN;
                                                         }
                                                         else
                                                             if (repeatcounter > 2)
@@ -698,7 +698,7 @@ namespace GarneFen
                                                     }
                                                     else
                                                     {
-                                                        restarullt = thisplay;
+                                                        lastplay = thisplay;
                                                         repeatcounter = 0;
 
                                                         //农民封杀春天标志
@@ -1448,20 +1448,20 @@ namespace GarneFen
         /// </summary>
         string ReadReply(int j, string wishreply)
         {
-            string sss = null;
+            string reply = null;
             try
             {
-                sss = srs[j].ReadLine(Timeoutms);
-                if (sss == null || ((sss != null) && sss.Length < wishreply.Length || (sss != null && sss.Length >= wishreply.Length && !sss.Substring(0, wishreply.Length).Equals(wishreply))))
+                reply = srs[j].ReadLine(Timeoutms);
+                if (reply == null || ((reply != null) && reply.Length < wishreply.Length || (reply != null && reply.Length >= wishreply.Length && !reply.Substring(0, wishreply.Length).Equals(wishreply))))
                 {
-                    sss = "";
+                    reply = "";
                 }
             }
             catch (Exception)
             {
-                sss = "";
+                reply = "";
             }
-            return sss;
+            return reply;
         }
 
         /// <summary>
