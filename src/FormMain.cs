@@ -176,8 +176,7 @@ namespace GarneFen
         /// </summary>
         void waitFinishGame()
         {
-            WaitHandle[] wh = autoEvents;
-            WaitHandle.WaitAll(wh);
+            WaitHandle.WaitAll(autoEvents);
             if (thread != null)
             {
                 if (listener != null)
@@ -762,7 +761,7 @@ namespace GarneFen
                             }
                         } while (k >= 3);
                     }
-                    ((i == 0 ? listBox_TableAScore : listBox_TableBScore)).Items.Add(turnc[i].ToString("D2") + "_" + (j + 1).ToString("D2") + "\t" + scores[i, 0, j] + ":" + scores[i, 1, j]);
+                    (i == 0 ? listBox_TableAScore : listBox_TableBScore).Items.Add(turnc[i].ToString("D2") + "_" + (j + 1).ToString("D2") + "\t" + scores[i, 0, j] + ":" + scores[i, 1, j]);
                     (i == 0 ? progressBar_tablea : progressBar_tableb).Value = (j + 1) * 100 / roundcount;
                 }//round
 
@@ -861,8 +860,7 @@ namespace GarneFen
             int start = -1;
             for (int i = 0; i < alPks.Count; i++)
             {
-                int pv = (int)alPks[i];
-                pv = pmp(pv);
+                int pv = pmp((int)alPks[i]);
                 if (pv == -1)
                 {
                     return new PlayPorksType(PorksType.ERROR);
