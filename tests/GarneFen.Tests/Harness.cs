@@ -96,6 +96,9 @@ namespace GarneFen.Tests {
             Form.FormClosing += (o, e) => Array.ForEach(workers, t => t.Join(5000));
             Form.Close();
             Form.Dispose();
+            // A player caught in a login when the listener stopped tries again after 5 s: let it end
+            // here, not in the next test's seats.
+            Players.ForEach(t => t.Join(10000));
             // The window's fonts and icon are freed here rather than beside the next test's GDI+ work.
             GC.Collect();
             GC.WaitForPendingFinalizers();
