@@ -1273,16 +1273,16 @@ namespace GarneFen
                     if (cl[4] > 1 && tc % 4 == 0)
                     {
                         bool isfind = false;
-                        int kickstart = tc / 4;
-                        int[] kicker = new int[kickstart];
+                        int runlength = tc / 4;
+                        int[] kicker = new int[runlength];
 
                         int c = 0;
-                        for (int i = 0; i < 13 - kickstart; i++)
+                        for (int i = 0; i < 13 - runlength; i++)
                         {
                             if (cc[i] > 2)
                             {
                                 isfind = true;
-                                for (int j = i; j < i + kickstart; j++)
+                                for (int j = i; j < i + runlength; j++)
                                 {
                                     if (cc[j] < 3)
                                     {
@@ -1301,13 +1301,13 @@ namespace GarneFen
                         {
                             for (int i = 0; i < 15; i++)
                             {
-                                if (cc[i] == 4 && i >= start && i < start + kickstart)
+                                if (cc[i] == 4 && i >= start && i < start + runlength)
                                 {
                                     kicker[c++] = i;
                                 }
                                 else
                                 {
-                                    if (i < start || i > start + kickstart - 1)
+                                    if (i < start || i > start + runlength - 1)
                                     {
                                         for (int j = 0; j < cc[i]; j++)
                                         {
@@ -1317,9 +1317,9 @@ namespace GarneFen
                                 }
                             }
 
-                            if (c == kickstart)
+                            if (c == runlength)
                             {
-                                return new PlayPorksType(PorksType.SEQUENCETHREEWITHONE, start, kickstart, kicker);
+                                return new PlayPorksType(PorksType.SEQUENCETHREEWITHONE, start, runlength, kicker);
                             }
                         }
                     }
